@@ -1,0 +1,8 @@
+namespace Alritro.Modelo.Enums
+{
+    public enum AmbitoEnum
+    {
+        Importacion = 1,
+        Exportacion
+    }
+}

@@ -1,0 +1,16 @@
+namespace Alritro.Modelo.Enums
+{
+    public enum EstadoAlritroEnum
+    {
+        Alta = 1,
+        Oficializada,
+        EnAduana,
+        Liberada,
+        Facturada,
+        Finalizada,
+        Archivada,
+        ANULADA,
+        OCULTA
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Alritro.Modelo.WebApi.Configuracion
+{
+    public class Parametros_Configuracion_PostObtenerConfiguracion
+    {
+        public int UserId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Alritro.Modelo.WebApi.Despachos
+{
+    public class Parametros_Despachos_PostObtenerResumen
+    {
+        public int UserId { get; set; }
+        public List<string> CuitsDespachantes { get; set; }
+        public List<string> CuitsImpoExpo { get; set; }
+    }
+}
