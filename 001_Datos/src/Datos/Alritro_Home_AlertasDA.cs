@@ -37,18 +37,18 @@ namespace Alritro.Datos.DA
                     Alerta.CuitDespachante = Despachante.CuitDespachante;
                     Alerta.CuitImpoExpo = Despachante.CuitImpoExpo;
                     Alerta.Fecha = Fecha;
-                    Alerta.CantidadImpoAlta = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Confeccion, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadImpoAlta = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Alta, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
                     Alerta.CantidadImpoOficializada = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Oficializada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadImpoAduana = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.RetiroAduana, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadImpoAduana = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.EnAduana, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
                     Alerta.CantidadImpoLiberada = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Liberada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
                     Alerta.CantidadImpoFacturada = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Facturada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadImpoFinalizada = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Efectuada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoAlta = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.Confeccion, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoOficializada = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.Oficializada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoAduana = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.RetiroAduana, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoLiberada = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.Liberada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoFacturada = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.Facturada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
-                    Alerta.CantidadExpoFinalizada = ObtenerSQLCantidadAlertas(AmbitoEnum.Cruce, EstadoAlritroEnum.Efectuada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadImpoFinalizada = ObtenerSQLCantidadAlertas(AmbitoEnum.Importacion, EstadoAlritroEnum.Finalizada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoAlta = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.Alta, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoOficializada = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.Oficializada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoAduana = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.EnAduana, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoLiberada = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.Liberada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoFacturada = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.Facturada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
+                    Alerta.CantidadExpoFinalizada = ObtenerSQLCantidadAlertas(AmbitoEnum.Exportacion, EstadoAlritroEnum.Finalizada, Fecha, Despachante.CuitDespachante, Despachante.CuitImpoExpo);
                     SqlUtils.Insertar(Alerta, ConnectionString.Despachos(), null, null, true);
                 }
             }
@@ -71,7 +71,7 @@ namespace Alritro.Datos.DA
                                     " and " +
                                     " D.EstadoID <> 8" +
                                     " and " +
-                                    " D.EstadoID <> " + (int)(EstadoAlritroEnum.Antedespacho);
+                                    " D.EstadoID <> " + (int)(EstadoAlritroEnum.OCULTA);
 
 
             using (var Connection = new SqlConnection(ConnectionString.Despachos()))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using Dapper;
+using Alritro.Modelo.Enums;
 using Alritro.Modelo.Model;
 using Alpha.Utilidades.General.BaseDatos;
 using Alpha.Utilidades.General.BaseDatos.SQL;
@@ -53,8 +54,8 @@ namespace Alritro.Datos.DA
                                     " Fecha >= @FechaDesde and " +
                                     " D.CuitDespachante in (" + cuitsDespachantesJoin + ") and D.CuitImpoExpo in (" + cuitsImpoExpoJoin + ") and " +
                                     " Ambito = @Ambito " +
-                                    " and D.EstadoID <> " + (int)EstadosAlritroID.TodosLosDocumentosCorrectos +
-                                    " and D.EstadoID <> " + (int)EstadosAlritroID.CargaFinalizada +
+                                    " and D.EstadoID <> " + (int)EstadoAlritroEnum.ANULADA +
+                                    " and D.EstadoID <> " + (int)EstadoAlritroEnum.OCULTA +
                                     " and Alritro_Alerta.EstadoID in (" + string.Join(",", EstadosID) + ") " +
                                     " order by Alritro_Alerta.Fecha desc " +
                                     " OFFSET(@Pagina - 1) * @CantidadPorPagina ROWS FETCH NEXT @CantidadPorPagina ROWS ONLY";

@@ -35,7 +35,7 @@ namespace Alritro.Datos.DA
                                 Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFinalizada as FechaEstadoAlritroFINALIZADA, 
                                 Despacho_Seguimiento_CarpetaAlritro.FechaEstadoMaxima 
                                 from Despacho_Seguimiento_CarpetaAlritro 
-                                where Carpeta = @Carpeta and Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.Near_Miss} and Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.Cumplida}";
+                                where Carpeta = @Carpeta and Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.ANULADA} and Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.OCULTA}";
             using (IDbConnection Conexion = new SqlConnection(ConnectionString.Despachos()))
             {
                 var Resultado = Conexion.Query<DespachoAlritroView>(Consulta, new { Carpeta }).FirstOrDefault();
@@ -288,8 +288,8 @@ namespace Alritro.Datos.DA
                     from Despacho_Seguimiento_CarpetaAlritro 
                     join Alritro_Estado on Alritro_Estado.ID = Despacho_Seguimiento_CarpetaAlritro.EstadoID
                     where 
-                     Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.Near_Miss} and 
-                    Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.Cumplida} and 
+                     Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.ANULADA} and 
+                    Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.OCULTA} and 
                     ((Despacho_Seguimiento_CarpetaAlritro.Ambito = 1 and FechaEstadoAlta >= @FechaDesdeAlta_Impo) or 
                     (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2 and FechaEstadoAlta >= @FechaDesdeAlta_Expo)) and 
                                         Despacho_Seguimiento_CarpetaAlritro.CuitDespachante in ({CuitsDespachantesStr}) and 
@@ -382,9 +382,9 @@ namespace Alritro.Datos.DA
                     FiltroFecha += ")";
                     Consulta += FiltroFecha;
                 }
-                if (AmbitoID == (Int32)AmbitoEnum.Impo)
+                if (AmbitoID == (Int32)AmbitoEnum.Importacion)
                     Consulta += " and (Despacho_Seguimiento_CarpetaAlritro.Ambito = 1)";
-                else if (AmbitoID == (Int32)AmbitoEnum.Expo)
+                else if (AmbitoID == (Int32)AmbitoEnum.Exportacion)
                     Consulta += " and (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2)";
 
                 string OrderBy = "";
@@ -409,7 +409,7 @@ namespace Alritro.Datos.DA
             }
 
             List<Int32> Estados = new List<Int32>();
-            if (Ambito == AmbitoEnum.Impo)
+            if (Ambito == AmbitoEnum.Importacion)
             {
                 if (Configuracion.AlertaImpoAlta)
                 {
@@ -421,7 +421,7 @@ namespace Alritro.Datos.DA
                 }
                 if (Configuracion.AlertaImpoAduana)
                 {
-                    Estados.Add((Int32)EstadoAlritroEnum.Aduana);
+                    Estados.Add((Int32)EstadoAlritroEnum.EnAduana);
                 }
                 if (Configuracion.AlertaImpoLiberada)
                 {
@@ -437,7 +437,7 @@ namespace Alritro.Datos.DA
                     Estados.Add((Int32)EstadoAlritroEnum.Finalizada);
                 }
             }
-            else if (Ambito == AmbitoEnum.Expo)
+            else if (Ambito == AmbitoEnum.Exportacion)
             {
 
                 if (Configuracion.AlertaExpoAlta)
@@ -450,7 +450,7 @@ namespace Alritro.Datos.DA
                 }
                 if (Configuracion.AlertaExpoAduana)
                 {
-                    Estados.Add((Int32)EstadoAlritroEnum.Aduana);
+                    Estados.Add((Int32)EstadoAlritroEnum.EnAduana);
                 }
                 if (Configuracion.AlertaExpoLiberada)
                 {
@@ -506,7 +506,7 @@ namespace Alritro.Datos.DA
                 {
                     Configuracion = new ConfiguracionView();
                 }
-                var AlertasEstados = Alritro_Home_AlertasDA.Seleccionar(CuitsDespachantes,CuitsImpoExpo,FechaDesdeAlert: FechaDesdeAlertas);
+                var AlertasEstados = Alritro_Home_AlertasDA.Seleccionar(CuitsDespachantes,CuitsImpoExpo,FechaDesde: FechaDesdeAlertas);
                 if (Configuracion.AlertaImpoAlta)
                 {
                     Resumen.CantidadAlertas += AlertasEstados.Sum(H => H.CantidadImpoAlta);
@@ -570,16 +570,16 @@ namespace Alritro.Datos.DA
                 return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Alta})";
             if (Estado == EstadoAlritroEnum.Oficializada)
                 return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Oficializada})";
-            if (Estado == EstadoAlritroEnum.Aduana)
-                return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Aduana})";
+            if (Estado == EstadoAlritroEnum.EnAduana)
+                return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.EnAduana})";
             if (Estado == EstadoAlritroEnum.Liberada)
                 return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Liberada})";
             if (Estado == EstadoAlritroEnum.Facturada)
                 return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Facturada})";
             if (Estado == EstadoAlritroEnum.Finalizada)
                 return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Finalizada})";
-            if (Estado == EstadoAlritroEnum.Cerrada)
-                return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Cerrada})";
+            if (Estado == EstadoAlritroEnum.Archivada)
+                return $"(Despacho_Seguimiento_CarpetaAlritro.EstadoID = {(Int32)EstadoAlritroEnum.Archivada})";
             return "";
         }
         public static DateTime? ObtenerFechaOficializacion(string NroDespacho)

@@ -93,13 +93,13 @@ namespace Alritro.Datos.DA
                             }
                         }
 
-                        Alritro_EstadoEnum estado = Alritro_EstadoEnum.Alta;
+                        Alritro_EstadoEnum estado = Alritro_EstadoEnum.ALTA;
 
                         NewAlritro.FechaEstadoAlta = item.FECHA_CREACION;
                         if (simiInfo != null)
                         {
-                            if (simiInfo.FechaOficializacion != null) { estado = Alritro_EstadoEnum.Oficializada; }
-                            if (!string.IsNullOrWhiteSpace(simiInfo.EstadoDeclaracion) && simiInfo.EstadoDeclaracion.Trim() == "ANUL") { estado = Alritro_EstadoEnum.Anulada; }
+                            if (simiInfo.FechaOficializacion != null) { estado = Alritro_EstadoEnum.OFICIALIZADA; }
+                            if (!string.IsNullOrWhiteSpace(simiInfo.EstadoDeclaracion) && simiInfo.EstadoDeclaracion.Trim() == "ANUL") { estado = Alritro_EstadoEnum.ANULADA; }
                         }
 
                         if (despachoInfo != null)
@@ -123,14 +123,14 @@ namespace Alritro.Datos.DA
                             NewAlritro.Canal = despachoInfo.Canal;
                             NewAlritro.EstadoPSADID = despachoInfo.EstadoPSADID;
 
-                            if (despachoInfo.FechaOficializacion != null) { estado = Alritro_EstadoEnum.Oficializada; }
-                            if (despachoInfo.FechaEstadoPRES != null) { estado = Alritro_EstadoEnum.Aduana; }
-                            if ((despachoInfo.FechaEstadoSALI != null && EsSimiSiraSedi(despachoInfo.NroDespacho)) || despachoInfo.FechaEstadoCANC != null || despachoInfo.FechaPrecumplido != null || despachoInfo.FechaCumplido != null) { estado = Alritro_EstadoEnum.Liberada; }
-                            if (despachoInfo.FechaFacturacion != null) { estado = Alritro_EstadoEnum.Facturada; }
+                            if (despachoInfo.FechaOficializacion != null) { estado = Alritro_EstadoEnum.OFICIALIZADA; }
+                            if (despachoInfo.FechaEstadoPRES != null) { estado = Alritro_EstadoEnum.ENADUANA; }
+                            if ((despachoInfo.FechaEstadoSALI != null && EsSimiSiraSedi(despachoInfo.NroDespacho)) || despachoInfo.FechaEstadoCANC != null || despachoInfo.FechaPrecumplido != null || despachoInfo.FechaCumplido != null) { estado = Alritro_EstadoEnum.LIBERADA; }
+                            if (despachoInfo.FechaFacturacion != null) { estado = Alritro_EstadoEnum.FACTURADA; }
                             var estadosSutmarios = new List<int>() { 2, 3, 4, 6, 9, 10 };
                             if (despachoInfo.FechaFacturacion != null && despachoInfo.EstadoPSADID != null && estadosSutmarios.Contains(despachoInfo.EstadoPSADID.Value))
                             {
-                                estado = Alritro_EstadoEnum.Anulada;
+                                estado = Alritro_EstadoEnum.ANULADA;
 
                                 if (despachoInfo.FechaRecepcion != null && despachoInfo.FechaRecepcion != null && despachoInfo.FechaRecepcion > despachoInfo.FechaFacturacion)
                                 {
@@ -141,7 +141,7 @@ namespace Alritro.Datos.DA
                                     NewAlritro.FechaEstadoArchivada = despachoInfo.FechaFacturacion;
                                 }
                             }
-                            if (!string.IsNullOrWhiteSpace(despachoInfo.EstadoDeclaracion) && despachoInfo.EstadoDeclaracion.Trim() == "ANUL") { estado = Alritro_EstadoEnum.Anulada; }
+                            if (!string.IsNullOrWhiteSpace(despachoInfo.EstadoDeclaracion) && despachoInfo.EstadoDeclaracion.Trim() == "ANUL") { estado = Alritro_EstadoEnum.ANULADA; }
                         }
                         var estados = new List<int>();
                         estados.Add(5);
@@ -152,19 +152,19 @@ namespace Alritro.Datos.DA
                         {
                             if (estados.Contains(item.Estado.Value))
                             {
-                                estado = Alritro_EstadoEnum.Desactualizada;
+                                estado = Alritro_EstadoEnum.OCULTA;
                             }
                         }
 
-                        if (!string.IsNullOrWhiteSpace(NewAlritro.Carpeta) && NewAlritro.Carpeta.Contains("-CONT-")) { estado = Alritro_EstadoEnum.Finalizada; }
+                        if (!string.IsNullOrWhiteSpace(NewAlritro.Carpeta) && NewAlritro.Carpeta.Contains("-CONT-")) { estado = Alritro_EstadoEnum.FINALIZADA; }
 
-                        if (estado == Alritro_EstadoEnum.Anulada)
+                        if (estado == Alritro_EstadoEnum.ANULADA)
                         {
                             if (NewAlritro.FechaEstadoArchivada != null)
                             {
                                 if ((DateTime.Now - NewAlritro.FechaEstadoArchivada.Value).TotalDays > 30)
                                 {
-                                    estado = Alritro_EstadoEnum.Finalizada;
+                                    estado = Alritro_EstadoEnum.FINALIZADA;
                                 }
                             }
                         }

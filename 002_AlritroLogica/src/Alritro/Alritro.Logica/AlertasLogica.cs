@@ -30,7 +30,7 @@ namespace Alritro.Logica
                     {
                         CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Oficializada, (DateTime)Carpeta.FechaEstadoOficializadaSIMI);
                     }
-                    if (Carpeta.FechaEstadoAduana != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Aduana, (DateTime)Carpeta.FechaEstadoAduana);
+                    if (Carpeta.FechaEstadoAduana != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.EnAduana, (DateTime)Carpeta.FechaEstadoAduana);
                     if (Carpeta.FechaEstadoLiberada != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Liberada, (DateTime)Carpeta.FechaEstadoLiberada);
                     if (Carpeta.FechaEstadoFacturada != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Facturada, (DateTime)Carpeta.FechaEstadoFacturada);
                     if (Carpeta.FechaEstadoFinalizada != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Finalizada, (DateTime)Carpeta.FechaEstadoFinalizada);
