@@ -8,7 +8,7 @@ namespace Alritro.Logica
     {
         public static List<int> ObtenerEstadosConfiguracionAlertas(int UserId, int Ambito)
         {
-            ConfiguracionView configuracion = ConfiguracionDA.ObtenerConfiguracion(UserId);
+            ConfiguracionView configuracion = ConfiguracionDA.ObtenerConfiguracion(UserId) ?? new ConfiguracionView();
             List<int> ListaNotificacionesEmpresa = new List<int>();
             if (Ambito == 1) //Impo
             {

@@ -78,5 +78,11 @@ namespace Alritro.Modelo.Model
         public string TipoOperacion { get; set; }
         public Int32? Estado { get; set; }
         public string EstadoDescripcion { get; set; }
+        public DateTime? WebUtils_FechaCreacionRegistro { get; set; }
+        public DateTime? WebUtils_FechaActualizacionRegistro { get; set; }
+        public string WebUtils_Usuario_Creacion { get; set; }
+        public string WebUtils_Usuario_Modificacion { get; set; }
+        public string WebUtils_Aplicacion_Creacion { get; set; }
+        public string WebUtils_Aplicacion_Modificacion { get; set; }
     }
 }
