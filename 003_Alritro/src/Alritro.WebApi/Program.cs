@@ -1,0 +1,22 @@
+using System.Globalization;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Serialization;
+
+namespace Alritro.WebApi
+{
+    public static class Program
+    {
+        public static void Main(string[] Argumentos)
+        {
+            // La base y GenericSqlUtils esperan las fechas como en la máquina en español (es-AR) para la que se escribió el código.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("es-AR");
+
+            var Constructor = WebApplication.CreateBuilder(Argumentos);
+            Constructor.Services.AddControllers().AddNewtonsoftJson(Opciones => Opciones.SerializerSettings.ContractResolver = new DefaultContractResolver());
+            var Aplicacion = Constructor.Build();
+            Aplicacion.MapControllers();
+            Aplicacion.Run();
+        }
+    }
+}
