@@ -17,8 +17,8 @@ namespace Alritro.Tests
 {
     public class DatosTests
     {
-        private static readonly List<string> D1 = new List<string> { "D1" };
-        private static readonly List<string> I1 = new List<string> { "I1" };
+        public static readonly List<string> D1 = new List<string> { "D1" };
+        public static readonly List<string> I1 = new List<string> { "I1" };
 
         public static Despacho_Seguimiento_CarpetaAlritro Carpeta(string Nombre, int Ambito, EstadoAlritroEnum Estado, DateTime Alta, string CuitDespachante = "D1")
         {

@@ -20,9 +20,6 @@ namespace Alritro.Tests
 {
     public class WebApiTests
     {
-        private static readonly List<string> D1 = new List<string> { "D1" };
-        private static readonly List<string> I1 = new List<string> { "I1" };
-
         [Fact]
         public void PostObtenerConfiguracion_LaGuardadaONuevaConElUsuario()
         {
