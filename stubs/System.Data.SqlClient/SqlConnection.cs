@@ -2,6 +2,7 @@
 // connection string names a SQLite database file (e.g. "Data Source=alritro.db", see 001_Datos/Alritro.sql).
 // Only the T-SQL forms that Alritro's queries use and SQLite lacks are rewritten, reading date literals
 // day/month/year as a SQL Server set to Spanish does.
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -18,23 +19,15 @@ namespace System.Data.SqlClient
             return new SqlCommand { Connection = this };
         }
 
-        public static string TraducirTSql(string Consulta)
+        internal static string TraducirTSql(string Consulta)
         {
-            if (Consulta == null)
-            {
-                return null;
-            }
             Consulta = Regex.Replace(Consulta, @"OFFSET\s*(.+?)\s+ROWS\s+FETCH\s+NEXT\s+(.+?)\s+ROWS\s+ONLY", "LIMIT $2 OFFSET $1", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             Consulta = Regex.Replace(Consulta, @"(?<='[^']*')\s*\+\s*(?=@)|(?<=@\w+)\s*\+\s*(?=')", " || ");
+            // datetime(date(x)) y no date(x): los literales de fecha pasan a 'yyyy-MM-dd HH:mm:ss', también a medianoche.
             Consulta = Regex.Replace(Consulta, @"cast\s*\(\s*([^()]+?)\s+as\s+date\s*\)", "datetime(date($1))", RegexOptions.IgnoreCase);
-            return Regex.Replace(Consulta, @"'(\d{1,2})/(\d{1,2})/(\d{4})(?:\s+(\d{1,2}):(\d{2})(?::(\d{2}))?)?'", Fecha =>
-                new DateTime(int.Parse(Fecha.Groups[3].Value), int.Parse(Fecha.Groups[2].Value), int.Parse(Fecha.Groups[1].Value),
-                             Hora(Fecha.Groups[4]), Hora(Fecha.Groups[5]), Hora(Fecha.Groups[6])).ToString("\\'yyyy-MM-dd HH:mm:ss\\'", Globalization.CultureInfo.InvariantCulture));
-        }
-
-        private static int Hora(Group Parte)
-        {
-            return Parte.Success ? int.Parse(Parte.Value) : 0;
+            return Regex.Replace(Consulta, @"'\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d{2}(?::\d{2})?)?'", Fecha =>
+                DateTime.ParseExact(Fecha.Value.Trim('\''), new[] { "d/M/yyyy", "d/M/yyyy H:mm", "d/M/yyyy H:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None)
+                        .ToString("\\'yyyy-MM-dd HH:mm:ss\\'", CultureInfo.InvariantCulture));
         }
     }
 
