@@ -35,8 +35,9 @@ namespace Alritro.WebApi.Controllers
         public ListaAlertasView PostObtenerAlertas(Parametros_Despachos_PostObtenerAlertas Parametros)
         {
             var Estados = ConfiguracionLogica.ObtenerEstadosConfiguracionAlertas(Parametros.UserId, Parametros.AmbitoID);
+            var FechaDesde = FechasLogica.ObtenerFechaDesdeAlertas();
             var Lista = new ListaAlertasView();
-            Lista.Alertas = Alritro_AlertaDA.Seleccionar(Parametros.Pagina, Parametros.CantidadPorPagina, FechasLogica.ObtenerFechaDesdeAlertas(), Parametros.CuitsDespachantes,
+            Lista.Alertas = Alritro_AlertaDA.Seleccionar(Parametros.Pagina, Parametros.CantidadPorPagina, FechaDesde, Parametros.CuitsDespachantes,
                                                          Parametros.CuitsImpoExpo, Parametros.AmbitoID, Estados).Select(Alerta =>
             {
                 var Vista = Alerta.ToView();
@@ -45,8 +46,8 @@ namespace Alritro.WebApi.Controllers
             }).ToList();
             if (Parametros.TraerCantidades)
             {
-                Lista.CantidadImpos = Alritro_Home_AlertasDA.CantidadImpos(Parametros.UserId, Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, FechasLogica.ObtenerFechaDesdeAlertas());
-                Lista.CantidadExpos = Alritro_Home_AlertasDA.CantidadExpos(Parametros.UserId, Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, FechasLogica.ObtenerFechaDesdeAlertas());
+                Lista.CantidadImpos = Alritro_Home_AlertasDA.CantidadImpos(Parametros.UserId, Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, FechaDesde);
+                Lista.CantidadExpos = Alritro_Home_AlertasDA.CantidadExpos(Parametros.UserId, Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, FechaDesde);
             }
             return Lista;
         }
