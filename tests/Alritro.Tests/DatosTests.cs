@@ -56,12 +56,14 @@ namespace Alritro.Tests
             Crear();
             Insertar("Item", new { NroDespacho = "D-1", DeclaracionCancelar = "SIMI-1" }, new { NroDespacho = "D-1", DeclaracionCancelar = "SIMI-1" },
                              new { NroDespacho = "D-1", DeclaracionCancelar = "SIMI-2" }, new { NroDespacho = "D-9", DeclaracionCancelar = "SIMI-9" });
-            Insertar(null, new Despacho { NroDespacho = "D-1", FechaOficializacion = Hoy.AddDays(-3) });
+            Insertar(null, new Despacho { NroDespacho = "D-1", FechaOficializacion = Hoy.AddDays(-3) }, new Despacho { NroDespacho = "D-2" });
 
             var Simis = DespachoDA.ObtenerSIMIS("D-1");
             Assert.Equal(new[] { "SIMI-1", "SIMI-2" }, Simis.Select(S => S.NroDespacho).OrderBy(N => N));
             Assert.All(Simis, S => Assert.Equal(Hoy.AddDays(-3), S.FechaOficializacion));
             Assert.Equal(Hoy.AddDays(-3), DespachoDA.ObtenerFechaOficializacion("D-1"));
+            Assert.Null(DespachoDA.ObtenerFechaOficializacion("D-2"));
+            Assert.Null(DespachoDA.ObtenerFechaOficializacion("D-3"));
         }
 
         [Fact]

@@ -587,7 +587,7 @@ namespace Alritro.Datos.DA
             using (IDbConnection Conexion = new SqlConnection(ConnectionString.Despachos()))
             {
                 string Consulta = $@"Select FechaOficializacion from Despacho where NroDespacho = @NroDespacho";
-                var Resultado = Conexion.Query<DateTime>(Consulta, new { NroDespacho }).FirstOrDefault();
+                var Resultado = Conexion.Query<DateTime?>(Consulta, new { NroDespacho }).FirstOrDefault();
                 return Resultado;
             }
         }
