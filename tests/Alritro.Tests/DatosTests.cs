@@ -142,6 +142,7 @@ namespace Alritro.Tests
             var PorOrdenDeEstado = DespachoDA.Seleccionar(1, 2, D1, I1, new List<int> { 3, 4 }, FechaDesdeAlta_Impo: FechasLogica.ObtenerFechaDesdeDespachos_Impo(), FechaDesdeAlta_Expo: FechasLogica.ObtenerFechaDesdeDespachos_Expo());
             Assert.Equal(new[] { "IMP-2", "EXP-1" }, PorOrdenDeEstado.Select(D => D.IdentificadorPropio));
             Assert.Equal(new[] { "EXP-1", "IMP-2" }, Seleccionar(2, 3, D1, null, null, null));
+            Assert.Contains("IMP-VIEJA", DespachoDA.Seleccionar(1, 20, D1, I1).Select(D => D.IdentificadorPropio));
         }
 
         [Fact]

@@ -1,7 +1,12 @@
+using System;
+using System.Data.SqlClient;
+using Alritro.Datos;
 using Alritro.Datos.DA;
 using Alritro.Modelo.Model;
+using Dapper;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Alritro.Tests.BaseDePrueba;
 
 namespace Alritro.Tests
 {
@@ -18,6 +23,21 @@ namespace Alritro.Tests
 
             dynamic Igual = JObject.FromObject(new { Id = 7, CARPETA = "C-1", CLIENTE = "ACME" });
             Assert.Null(GenericSqlUtils.GenerateUpdateQuery(Existente, Igual, "Despacho_Seguimiento"));
+        }
+
+        [Fact]
+        public void GenerateInsertQuery_ConParametros_SeEjecuta()
+        {
+            Crear();
+            DynamicParameters Parametros;
+            string Consulta = GenericSqlUtils.GenerateInsertQuery("Despacho_Seguimiento", JObject.FromObject(new { Id = 5, CARPETA = "C5", FECHA_CREACION = Hoy.AddHours(9), CLIENTE = (string)null }), out Parametros);
+            using (var Conexion = new SqlConnection(ConnectionString.Despachos()))
+            {
+                Assert.Equal(1, Conexion.Execute(Consulta, Parametros));
+            }
+
+            var Leido = DespachoDA.ObtenerDespachoSeguimiento(5);
+            Assert.Equal(("C5", (DateTime?)Hoy.AddHours(9), (string)null), (Leido.CARPETA, Leido.FECHA_CREACION, Leido.CLIENTE));
         }
     }
 }

@@ -59,6 +59,8 @@ namespace Alritro.Tests
             Lista = new DespachosController().PostObtenerDespachos(Parametros);
             Assert.Equal("C3", Assert.Single(Lista.Despachos).IdentificadorPropio);
             Assert.Equal((3, 2), (Lista.CantidadImpos, Lista.CantidadExpos));
+            Parametros.CuitsImpoExpo = new List<string>();
+            Assert.Empty(new DespachosController().PostObtenerDespachos(Parametros).Despachos);
         }
 
         [Fact]
@@ -82,6 +84,8 @@ namespace Alritro.Tests
             Assert.Equal((0, 2), (Lista.CantidadImpos, Lista.CantidadExpos));
             Parametros.AmbitoID = 2;
             Assert.Equal("C2", Assert.Single(new DespachosController().PostObtenerAlertas(Parametros).Alertas).Carpeta);
+            Parametros.CuitsDespachantes = new List<string>();
+            Assert.Empty(new DespachosController().PostObtenerAlertas(Parametros).Alertas);
         }
 
         [Fact]
@@ -105,7 +109,7 @@ namespace Alritro.Tests
             CultureInfo.CurrentCulture = new CultureInfo("es-AR");
             Func<string, object, ActionResult<int>> Enviar = (ApiKey, Registro) => new DespachosController().PostSeguimiento(
                 new Parametros_Despachos_PostSeguimiento { ApiKey = ApiKey, Despacho_Seguimiento = JObject.FromObject(Registro) });
-            var Registro = new { Id = 12, CARPETA = "C12", FECHA_CREACION = Hoy.AddDays(-3).AddHours(15), Empresa = "ALRITRO", CuitDespachante = "D1", CuitImpoExpo = "I1", TipoOperacion = "I" };
+            var Registro = new { Id = 12, CARPETA = "C12", FECHA_CREACION = Hoy.AddDays(-3).AddHours(15), Empresa = "ALRITRO", CuitDespachante = "D1", CuitImpoExpo = "I1", TipoOperacion = "I", CLIENTE = (string)null, DESPACHO = "D-12" };
 
             Assert.IsType<UnauthorizedResult>(Enviar("otra", Registro).Result);
             Assert.IsType<UnauthorizedResult>(Enviar(null, Registro).Result);
@@ -113,11 +117,11 @@ namespace Alritro.Tests
 
             Assert.Equal(1, Enviar("clave-de-prueba", Registro).Value);
             Assert.Equal(-1, Enviar("clave-de-prueba", Registro).Value);
-            Assert.Equal(1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16) }).Value);
-            Assert.Equal(-1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16) }).Value);
+            Assert.Equal(1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
+            Assert.Equal(-1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
 
             var Guardado = DespachoDA.ObtenerDespachoSeguimiento(12);
-            Assert.Equal(("C12", Hoy.AddDays(-2).AddHours(16)), (Guardado.CARPETA, Guardado.FECHA_CREACION));
+            Assert.Equal(("C12", Hoy.AddDays(-2).AddHours(16), (string)null, (string)null), (Guardado.CARPETA, Guardado.FECHA_CREACION, Guardado.CLIENTE, Guardado.DESPACHO));
             Procesador.ProcesarCarpetas();
             Assert.Equal(Hoy.AddDays(-2).AddHours(16), Assert.Single(Despacho_Seguimiento_CarpetaAlritroDA.SeleccionarChequearAlertas(Hoy.AddDays(-30))).FechaEstadoAlta);
         }

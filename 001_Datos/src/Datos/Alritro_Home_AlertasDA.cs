@@ -61,7 +61,7 @@ namespace Alritro.Datos.DA
                                     " where " +
                                     " D.Ambito = @Ambito " +
                                     " and " +
-                                    " cast(Fecha as date) = '" + Fecha.Day + "/" + Fecha.Month + "/" + Fecha.Year + "' " +
+                                    " cast(Fecha as date) = @Dia " +
                                     " and " +
                                     " Alritro_Alerta.EstadoID = " + (int)Estado +
                                     " and " +
@@ -79,6 +79,7 @@ namespace Alritro.Datos.DA
                 return Connection.Query<int>(SQL, new
                 {
                     Ambito,
+                    Dia = Fecha.Date,
                     CuitDespachante,
                     CuitImpoExpo
                 }).First();

@@ -9,7 +9,7 @@ namespace Alritro.WebApi
     {
         public static void Main(string[] Argumentos)
         {
-            // La base y GenericSqlUtils esperan las fechas como en la máquina en español (es-AR) para la que se escribió el código.
+            // Corre en la cultura de la máquina en español (es-AR) para la que se escribió el código.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("es-AR");
 
             var Constructor = WebApplication.CreateBuilder(Argumentos);

@@ -24,7 +24,7 @@ namespace Alritro.Datos.DA
         public static List<Alritro_Alerta> Seleccionar(int Pagina, int CantidadPorPagina, DateTime FechaDesde, List<string> CuitsDespachantes,
                                                      List<string> CuitsImpoExpo, int Ambito, List<int> EstadosID)
         {
-            if (EstadosID.Count > 0)
+            if (EstadosID.Count > 0 && CuitsDespachantes.Count > 0 && CuitsImpoExpo.Count > 0)
             {
                 using (var cn = new SqlConnection(ConnectionString.Despachos()))
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -40,7 +41,7 @@ namespace Alritro.Datos.DA
                     if (!object.Equals(oldValue, newValue))
                     {
                         var propertyName = property.Name;
-                        setQuery.Append($"{propertyName} = '{newValue?.ToString().Replace("'", "''")}', ");
+                        setQuery.Append($"{propertyName} = {ValorSql(newValue)}, ");
                     }
                 }
             }
@@ -52,7 +53,7 @@ namespace Alritro.Datos.DA
 
             setQuery.Length -= 2;
             query.Append(setQuery);
-            query.Append($" WHERE {IdColumnName} = {idValue};");
+            query.Append($" WHERE {IdColumnName} = {(idValue is string || idValue is Guid ? ValorSql(idValue) : idValue)};");
 
             return query.ToString();
         }
@@ -87,7 +88,7 @@ namespace Alritro.Datos.DA
                     if (!object.Equals(oldValue, newValue))
                     {
                         var propertyName = property.Name;
-                        setQuery.Append($"{propertyName} = '{newValue?.ToString().Replace("'", "''")}', ");
+                        setQuery.Append($"{propertyName} = {ValorSql(newValue)}, ");
                     }
                 }
             }
@@ -99,7 +100,7 @@ namespace Alritro.Datos.DA
 
             setQuery.Length -= 2;
             query.Append(setQuery);
-            query.Append($" WHERE {IdColumnName} = {idValue};");
+            query.Append($" WHERE {IdColumnName} = {(idValue is string || idValue is Guid ? ValorSql(idValue) : idValue)};");
 
             return query.ToString();
 
@@ -128,7 +129,7 @@ namespace Alritro.Datos.DA
                 JToken propertyValue = kvp.Value;
 
                 columns.Append($"{propertyName}, ");
-                values.Append($"'{propertyValue?.ToString().Replace("'", "''")}', ");
+                values.Append($"{ValorSql(propertyValue)}, ");
             }
 
             columns.Length -= 2; // Eliminar la última coma y espacio
@@ -164,13 +165,27 @@ namespace Alritro.Datos.DA
 
                 columns.Append($"{propertyName}, ");
                 values.Append($"@{propertyName}, ");
-                parameters.Add($"@{propertyName}", propertyValue);
+                parameters.Add($"@{propertyName}", propertyValue is JValue Valor ? Valor.Value : propertyValue?.ToString());
             }
 
             columns.Length -= 2; // Eliminar la última coma y espacio
             values.Length -= 2; // Eliminar la última coma y espacio
 
             return $"INSERT INTO {TableName} ({columns}) VALUES ({values});";
+        }
+
+        /// <summary>
+        /// Literal SQL de un valor: NULL, fechas en ISO 8601 (que SQL Server lee igual en cualquier idioma)
+        /// y números con punto decimal, sin depender de la cultura actual.
+        /// </summary>
+        private static string ValorSql(object Valor)
+        {
+            if (Valor is JValue Json)
+                Valor = Json.Value;
+            if (Valor == null)
+                return "NULL";
+            string Texto = Valor is DateTime Fecha ? Fecha.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToString(Valor, CultureInfo.InvariantCulture);
+            return "'" + Texto.Replace("'", "''") + "'";
         }
 
     }

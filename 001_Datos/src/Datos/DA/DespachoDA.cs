@@ -263,6 +263,8 @@ namespace Alritro.Datos.DA
                     CuitsImpoExpoStr += ",";
                 CuitsImpoExpoStr += "\'" + (c ?? "").Replace("'", "''") + "\'";
             }
+            if (CuitsDespachantesStr == "" || CuitsImpoExpoStr == "")
+                return new List<DespachoAlritroView>();
             using (IDbConnection Conexion = new SqlConnection(ConnectionString.Despachos()))
             {
                 DateTime Ahora = DateTime.Now;
@@ -290,8 +292,8 @@ namespace Alritro.Datos.DA
                     where 
                      Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.ANULADA} and 
                     Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.OCULTA} and 
-                    ((Despacho_Seguimiento_CarpetaAlritro.Ambito = 1 and FechaEstadoAlta >= @FechaDesdeAlta_Impo) or 
-                    (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2 and FechaEstadoAlta >= @FechaDesdeAlta_Expo)) and 
+                    ((Despacho_Seguimiento_CarpetaAlritro.Ambito = 1 and (@FechaDesdeAlta_Impo is null or FechaEstadoAlta >= @FechaDesdeAlta_Impo)) or 
+                    (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2 and (@FechaDesdeAlta_Expo is null or FechaEstadoAlta >= @FechaDesdeAlta_Expo))) and 
                                         Despacho_Seguimiento_CarpetaAlritro.CuitDespachante in ({CuitsDespachantesStr}) and 
                                         Despacho_Seguimiento_CarpetaAlritro.CuitImpoExpo in ({CuitsImpoExpoStr}) and 
                                         (@Operacion is null or Despacho_Seguimiento_CarpetaAlritro.Carpeta like '%' + @Operacion + '%' or Despacho_Seguimiento_CarpetaAlritro.NroReferenciaInterna like '%' + @Operacion + '%')
@@ -333,7 +335,7 @@ namespace Alritro.Datos.DA
                         )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAlta is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAlta > '"+Ahora.Day+"/"+Ahora.Month+"/"+Ahora.Year+"')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAlta > @Hoy)";
                         }
                         else if
                             (
@@ -341,7 +343,7 @@ namespace Alritro.Datos.DA
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoOficializada is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoOficializada > '" + Ahora.Day + "/" + Ahora.Month + "/" + Ahora.Year + "')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoOficializada > @Hoy)";
                         }
                         else if
                             (
@@ -349,7 +351,7 @@ namespace Alritro.Datos.DA
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAduana is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAduana > '" + Ahora.Day + "/" + Ahora.Month + "/" + Ahora.Year + "')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAduana > @Hoy)";
                         }
                         else if
                             (
@@ -357,7 +359,7 @@ namespace Alritro.Datos.DA
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoLiberada is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoLiberada > '" + Ahora.Day + "/" + Ahora.Month + "/" + Ahora.Year + "')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoLiberada > @Hoy)";
                         }
                         else if
                             (
@@ -365,7 +367,7 @@ namespace Alritro.Datos.DA
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFacturada is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFacturada > '" + Ahora.Day + "/" + Ahora.Month + "/" + Ahora.Year + "')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFacturada > @Hoy)";
                         }
                         else if
                             (
@@ -373,7 +375,7 @@ namespace Alritro.Datos.DA
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFinalizada is not null)";
-                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFinalizada > '" + Ahora.Day + "/" + Ahora.Month + "/" + Ahora.Year + "')";
+                            FiltroFecha += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFinalizada > @Hoy)";
 
                         }
 
@@ -393,7 +395,7 @@ namespace Alritro.Datos.DA
                 else
                     OrderBy = "ORDER BY Alritro_Estado.Orden ASC";
                 Consulta += $"{OrderBy} OFFSET(@Pagina - 1) * @CantidadPorPagina ROWS FETCH NEXT @CantidadPorPagina ROWS ONLY";
-                var Resultado = Conexion.Query<DespachoAlritroView>(Consulta, new { Pagina, CantidadPorPagina, Operacion, FechaDesdeAlta_Impo, FechaDesdeAlta_Expo }).ToList();
+                var Resultado = Conexion.Query<DespachoAlritroView>(Consulta, new { Pagina, CantidadPorPagina, Operacion, FechaDesdeAlta_Impo, FechaDesdeAlta_Expo, Hoy = Ahora.Date }).ToList();
                 return Resultado;
             }
         }
