@@ -164,6 +164,10 @@ namespace Alritro.Tests
             Assert.True(Actualizada.AlertaExpoAlta);
             Assert.False(Actualizada.AlertaImpoFacturada);
             Assert.Null(ConfiguracionDA.ObtenerConfiguracion(4));
+
+            ConfiguracionDA.GuardarConfiguracion(new ConfiguracionView { UserId = 3, AlertaImpoAlta = false });
+            var SinID = ConfiguracionDA.ObtenerConfiguracion(3);
+            Assert.Equal((Guardada.ID, false, true), (SinID.ID, SinID.AlertaImpoAlta, SinID.AlertaImpoFacturada));
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Alritro.Datos.DA
                 }
                 else
                 {
+                    Configuracion.ID = data.ID;
                     SqlUtils.Modificar(Configuracion, ConnectionString.Despachos(), "Alritro_Configuracion");
                 }
             }
