@@ -20,14 +20,17 @@ namespace Alritro.Tests
 {
     public class WebApiTests
     {
+        public const string Clave = "clave-de-prueba";
+
         [Fact]
         public void PostObtenerConfiguracion_LaGuardadaONuevaConElUsuario()
         {
             Crear();
             ConfiguracionDA.GuardarConfiguracion(new ConfiguracionView { UserId = 3, AlertaExpoAduana = false });
 
-            var Guardada = new ConfiguracionController().PostObtenerConfiguracion(new Parametros_Configuracion_PostObtenerConfiguracion { UserId = 3 });
-            var Nueva = new ConfiguracionController().PostObtenerConfiguracion(new Parametros_Configuracion_PostObtenerConfiguracion { UserId = 4 });
+            var Guardada = new ConfiguracionController().PostObtenerConfiguracion(new Parametros_Configuracion_PostObtenerConfiguracion { UserId = 3, ApiKey = Clave }).Value;
+            var Nueva = new ConfiguracionController().PostObtenerConfiguracion(new Parametros_Configuracion_PostObtenerConfiguracion { UserId = 4, ApiKey = Clave }).Value;
+            Assert.IsType<UnauthorizedResult>(new ConfiguracionController().PostObtenerConfiguracion(new Parametros_Configuracion_PostObtenerConfiguracion { UserId = 3 }).Result);
 
             Assert.Equal((3, false, true), (Guardada.UserId, Guardada.AlertaExpoAduana, Guardada.AlertaImpoAduana));
             Assert.Equal((0, 4, true), (Nueva.ID, Nueva.UserId, Nueva.AlertaExpoAduana));
@@ -37,7 +40,9 @@ namespace Alritro.Tests
         public void PostGuardarConfiguracion_Guarda()
         {
             Crear();
-            new ConfiguracionController().PostGuardarConfiguracion(new Parametros_Configuracion_PostGuardarConfiguracion { Configuracion = new ConfiguracionView { UserId = 3, AlertaImpoAlta = false, Email = "a@b.c" } });
+            Assert.IsType<UnauthorizedResult>(new ConfiguracionController().PostGuardarConfiguracion(new Parametros_Configuracion_PostGuardarConfiguracion { Configuracion = new ConfiguracionView { UserId = 3 }, ApiKey = "otra" }));
+            Assert.Null(ConfiguracionDA.ObtenerConfiguracion(3));
+            new ConfiguracionController().PostGuardarConfiguracion(new Parametros_Configuracion_PostGuardarConfiguracion { Configuracion = new ConfiguracionView { UserId = 3, AlertaImpoAlta = false, Email = "a@b.c" }, ApiKey = Clave });
 
             var Guardada = ConfiguracionDA.ObtenerConfiguracion(3);
             Assert.Equal((false, true, "a@b.c"), (Guardada.AlertaImpoAlta, Guardada.AlertaImpoOficializada, Guardada.Email));
@@ -51,16 +56,18 @@ namespace Alritro.Tests
                      new Alritro_Home { CuitDespachante = "D1", CuitImpoExpo = "I1", CantidadImpos = 7, CantidadExpos = 5, CantidadArchivadasImpo = 3, CantidadArchivadasExpo = 2 });
             var Parametros = new Parametros_Despachos_PostObtenerDespachos { Pagina = 1, CantidadPorPagina = 10, CuitsDespachantes = D1, CuitsImpoExpo = I1, EstadosAlritroID = new List<int> { 1, 4 }, TraerCantidades = true };
 
-            var Lista = new DespachosController().PostObtenerDespachos(Parametros);
+            Assert.IsType<UnauthorizedResult>(new DespachosController().PostObtenerDespachos(Parametros).Result);
+            Parametros.ApiKey = Clave;
+            var Lista = new DespachosController().PostObtenerDespachos(Parametros).Value;
             Assert.Equal(new[] { "C1", "C2" }, Lista.Despachos.Select(D => D.IdentificadorPropio));
             Assert.Equal((7, 5), (Lista.CantidadImpos, Lista.CantidadExpos));
 
             Parametros.Archivadas = true;
-            Lista = new DespachosController().PostObtenerDespachos(Parametros);
+            Lista = new DespachosController().PostObtenerDespachos(Parametros).Value;
             Assert.Equal("C3", Assert.Single(Lista.Despachos).IdentificadorPropio);
             Assert.Equal((3, 2), (Lista.CantidadImpos, Lista.CantidadExpos));
             Parametros.CuitsImpoExpo = new List<string>();
-            Assert.Empty(new DespachosController().PostObtenerDespachos(Parametros).Despachos);
+            Assert.Empty(new DespachosController().PostObtenerDespachos(Parametros).Value.Despachos);
         }
 
         [Fact]
@@ -73,19 +80,21 @@ namespace Alritro.Tests
                      new Alritro_Home_Alertas { CuitDespachante = "D1", CuitImpoExpo = "I1", Fecha = Hoy, CantidadImpoAlta = 4, CantidadImpoOficializada = 1, CantidadExpoAlta = 2 });
             var Parametros = new Parametros_Despachos_PostObtenerAlertas { UserId = 3, Pagina = 1, CantidadPorPagina = 10, CuitsDespachantes = D1, CuitsImpoExpo = I1, AmbitoID = 1, TraerCantidades = true };
 
-            var Lista = new DespachosController().PostObtenerAlertas(Parametros);
+            Assert.IsType<UnauthorizedResult>(new DespachosController().PostObtenerAlertas(Parametros).Result);
+            Parametros.ApiKey = Clave;
+            var Lista = new DespachosController().PostObtenerAlertas(Parametros).Value;
             Assert.Equal(new[] { (2, "C1"), (1, "C1") }, Lista.Alertas.Select(A => (A.EstadoID, A.Despacho.IdentificadorPropio)));
             Assert.Equal((5, 2), (Lista.CantidadImpos, Lista.CantidadExpos));
 
             ConfiguracionDA.GuardarConfiguracion(new ConfiguracionView { UserId = 3, AlertaImpoAlta = false, AlertaImpoOficializada = false, AlertaImpoAduana = false,
                                                                            AlertaImpoLiberada = false, AlertaImpoFacturada = false, AlertaImpoFinalizada = false });
-            Lista = new DespachosController().PostObtenerAlertas(Parametros);
+            Lista = new DespachosController().PostObtenerAlertas(Parametros).Value;
             Assert.Empty(Lista.Alertas);
             Assert.Equal((0, 2), (Lista.CantidadImpos, Lista.CantidadExpos));
             Parametros.AmbitoID = 2;
-            Assert.Equal("C2", Assert.Single(new DespachosController().PostObtenerAlertas(Parametros).Alertas).Carpeta);
+            Assert.Equal("C2", Assert.Single(new DespachosController().PostObtenerAlertas(Parametros).Value.Alertas).Carpeta);
             Parametros.CuitsDespachantes = new List<string>();
-            Assert.Empty(new DespachosController().PostObtenerAlertas(Parametros).Alertas);
+            Assert.Empty(new DespachosController().PostObtenerAlertas(Parametros).Value.Alertas);
         }
 
         [Fact]
@@ -97,7 +106,10 @@ namespace Alritro.Tests
                      new Alritro_Home_Alertas { CuitDespachante = "D1", CuitImpoExpo = "I1", Fecha = Hoy.AddDays(-6), CantidadImpoAlta = 9 });
             ConfiguracionDA.GuardarConfiguracion(new ConfiguracionView { UserId = 3, AlertaExpoFacturada = false });
 
-            var Resumen = new DespachosController().PostObtenerResumen(new Parametros_Despachos_PostObtenerResumen { UserId = 3, CuitsDespachantes = D1, CuitsImpoExpo = I1 });
+            var Parametros = new Parametros_Despachos_PostObtenerResumen { UserId = 3, CuitsDespachantes = D1, CuitsImpoExpo = I1 };
+            Assert.IsType<UnauthorizedResult>(new DespachosController().PostObtenerResumen(Parametros).Result);
+            Parametros.ApiKey = Clave;
+            var Resumen = new DespachosController().PostObtenerResumen(Parametros).Value;
 
             Assert.Equal((7, 5, 5, 4), (Resumen.CantidadImpos, Resumen.CantidadExpos, Resumen.CantidadArchivo, Resumen.CantidadAlertas));
         }
@@ -115,10 +127,10 @@ namespace Alritro.Tests
             Assert.IsType<UnauthorizedResult>(Enviar(null, Registro).Result);
             Assert.Null(DespachoDA.ObtenerDespachoSeguimiento(12));
 
-            Assert.Equal(1, Enviar("clave-de-prueba", Registro).Value);
-            Assert.Equal(-1, Enviar("clave-de-prueba", Registro).Value);
-            Assert.Equal(1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
-            Assert.Equal(-1, Enviar("clave-de-prueba", new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
+            Assert.Equal(1, Enviar(Clave, Registro).Value);
+            Assert.Equal(-1, Enviar(Clave, Registro).Value);
+            Assert.Equal(1, Enviar(Clave, new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
+            Assert.Equal(-1, Enviar(Clave, new { Id = 12, FECHA_CREACION = Hoy.AddDays(-2).AddHours(16), DESPACHO = (string)null }).Value);
 
             var Guardado = DespachoDA.ObtenerDespachoSeguimiento(12);
             Assert.Equal(("C12", Hoy.AddDays(-2).AddHours(16), (string)null, (string)null), (Guardado.CARPETA, Guardado.FECHA_CREACION, Guardado.CLIENTE, Guardado.DESPACHO));

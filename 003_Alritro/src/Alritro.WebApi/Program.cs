@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Globalization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -17,6 +18,14 @@ namespace Alritro.WebApi
             var Aplicacion = Constructor.Build();
             Aplicacion.MapControllers();
             Aplicacion.Run();
+        }
+
+        /// <summary>
+        /// Si la clave del pedido es la ApiKey de la configuración: sólo quien la tiene consulta o cambia datos.
+        /// </summary>
+        public static bool ApiKeyValida(string ApiKey)
+        {
+            return ApiKey != null && ApiKey == ConfigurationManager.AppSettings["ApiKey"];
         }
     }
 }

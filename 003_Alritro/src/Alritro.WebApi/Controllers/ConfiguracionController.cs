@@ -10,15 +10,24 @@ namespace Alritro.WebApi.Controllers
     public class ConfiguracionController : ControllerBase
     {
         [HttpPost]
-        public ConfiguracionView PostObtenerConfiguracion(Parametros_Configuracion_PostObtenerConfiguracion Parametros)
+        public ActionResult<ConfiguracionView> PostObtenerConfiguracion(Parametros_Configuracion_PostObtenerConfiguracion Parametros)
         {
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
+            {
+                return Unauthorized();
+            }
             return ConfiguracionDA.ObtenerConfiguracion(Parametros.UserId) ?? new ConfiguracionView { UserId = Parametros.UserId };
         }
 
         [HttpPost]
-        public void PostGuardarConfiguracion(Parametros_Configuracion_PostGuardarConfiguracion Parametros)
+        public ActionResult PostGuardarConfiguracion(Parametros_Configuracion_PostGuardarConfiguracion Parametros)
         {
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
+            {
+                return Unauthorized();
+            }
             ConfiguracionDA.GuardarConfiguracion(Parametros.Configuracion);
+            return Ok();
         }
     }
 }

@@ -16,8 +16,12 @@ namespace Alritro.WebApi.Controllers
     public class DespachosController : ControllerBase
     {
         [HttpPost]
-        public ListaDespachosAlritroView PostObtenerDespachos(Parametros_Despachos_PostObtenerDespachos Parametros)
+        public ActionResult<ListaDespachosAlritroView> PostObtenerDespachos(Parametros_Despachos_PostObtenerDespachos Parametros)
         {
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
+            {
+                return Unauthorized();
+            }
             var Estados = Parametros.Archivadas ? new List<int> { (int)EstadoAlritroEnum.Archivada } : Parametros.EstadosAlritroID;
             var Lista = new ListaDespachosAlritroView();
             Lista.Despachos = DespachoDA.Seleccionar(Parametros.Pagina, Parametros.CantidadPorPagina, Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, Estados, null,
@@ -32,8 +36,12 @@ namespace Alritro.WebApi.Controllers
         }
 
         [HttpPost]
-        public ListaAlertasView PostObtenerAlertas(Parametros_Despachos_PostObtenerAlertas Parametros)
+        public ActionResult<ListaAlertasView> PostObtenerAlertas(Parametros_Despachos_PostObtenerAlertas Parametros)
         {
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
+            {
+                return Unauthorized();
+            }
             var Estados = ConfiguracionLogica.ObtenerEstadosConfiguracionAlertas(Parametros.UserId, Parametros.AmbitoID);
             var FechaDesde = FechasLogica.ObtenerFechaDesdeAlertas();
             var Lista = new ListaAlertasView();
@@ -53,8 +61,12 @@ namespace Alritro.WebApi.Controllers
         }
 
         [HttpPost]
-        public ResumenAlritroView PostObtenerResumen(Parametros_Despachos_PostObtenerResumen Parametros)
+        public ActionResult<ResumenAlritroView> PostObtenerResumen(Parametros_Despachos_PostObtenerResumen Parametros)
         {
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
+            {
+                return Unauthorized();
+            }
             return DespachoDA.ObtenerResumen(Parametros.CuitsDespachantes, Parametros.CuitsImpoExpo, Parametros.UserId, FechasLogica.ObtenerFechaDesdeAlertas());
         }
 
@@ -65,7 +77,7 @@ namespace Alritro.WebApi.Controllers
         [HttpPost]
         public ActionResult<int> PostSeguimiento(Parametros_Despachos_PostSeguimiento Parametros)
         {
-            if (Parametros.ApiKey == null || Parametros.ApiKey != ConfigurationManager.AppSettings["ApiKey"])
+            if (!Program.ApiKeyValida(Parametros.ApiKey))
             {
                 return Unauthorized();
             }

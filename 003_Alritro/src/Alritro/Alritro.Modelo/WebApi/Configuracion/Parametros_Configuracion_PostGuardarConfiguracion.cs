@@ -6,5 +6,6 @@ namespace Alritro.Modelo.WebApi.Configuracion
     public class Parametros_Configuracion_PostGuardarConfiguracion
     {
         public ConfiguracionView Configuracion { get; set; }
+        public string ApiKey { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace Alritro.Modelo.WebApi.Despachos
         public List<string> CuitsImpoExpo { get; set; }
         public int AmbitoID { get; set; }
         public bool TraerCantidades { get; set; }
+        public string ApiKey { get; set; }
     }
 }

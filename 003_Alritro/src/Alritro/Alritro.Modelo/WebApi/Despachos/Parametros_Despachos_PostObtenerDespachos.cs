@@ -17,5 +17,6 @@ namespace Alritro.Modelo.WebApi.Despachos
         public int? AmbitoID { get; set; }
         public bool Archivadas { get; set; }
         public bool TraerCantidades { get; set; }
+        public string ApiKey { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace Alritro.Modelo.WebApi.Despachos
         public int UserId { get; set; }
         public List<string> CuitsDespachantes { get; set; }
         public List<string> CuitsImpoExpo { get; set; }
+        public string ApiKey { get; set; }
     }
 }
