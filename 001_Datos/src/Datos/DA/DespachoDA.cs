@@ -249,6 +249,8 @@ namespace Alritro.Datos.DA
         }
         public static List<DespachoAlritroView> Seleccionar(int Pagina, int CantidadPorPagina, List<string> CuitsDespachantes, List<string> CuitsImpoExpo, List<Int32> EstadosAlritroID = null, List<Int32> EstadosAlritroHistoricosID = null, string Operacion = null, int? AmbitoID = null, DateTime? FechaDesdeAlta_Impo = null, DateTime? FechaDesdeAlta_Expo = null)
         {
+            if (CuitsDespachantes.Count == 0 || CuitsImpoExpo.Count == 0)
+                return new List<DespachoAlritroView>();
             string CuitsDespachantesStr = "";
             foreach (var c in CuitsDespachantes)
             {
@@ -263,8 +265,6 @@ namespace Alritro.Datos.DA
                     CuitsImpoExpoStr += ",";
                 CuitsImpoExpoStr += "\'" + (c ?? "").Replace("'", "''") + "\'";
             }
-            if (CuitsDespachantesStr == "" || CuitsImpoExpoStr == "")
-                return new List<DespachoAlritroView>();
             using (IDbConnection Conexion = new SqlConnection(ConnectionString.Despachos()))
             {
                 DateTime Ahora = DateTime.Now;
