@@ -127,8 +127,8 @@ namespace Alritro.Datos.DA
                             if (despachoInfo.FechaEstadoPRES != null) { estado = Alritro_EstadoEnum.ENADUANA; }
                             if ((despachoInfo.FechaEstadoSALI != null && EsSimiSiraSedi(despachoInfo.NroDespacho)) || despachoInfo.FechaEstadoCANC != null || despachoInfo.FechaPrecumplido != null || despachoInfo.FechaCumplido != null) { estado = Alritro_EstadoEnum.LIBERADA; }
                             if (despachoInfo.FechaFacturacion != null) { estado = Alritro_EstadoEnum.FACTURADA; }
-                            var estadosSutmarios = new List<int>() { 2, 3, 4, 6, 9, 10 };
-                            if (despachoInfo.FechaFacturacion != null && despachoInfo.EstadoPSADID != null && estadosSutmarios.Contains(despachoInfo.EstadoPSADID.Value))
+                            var estadosSumarios = new List<int>() { 2, 3, 4, 6, 9, 10 };
+                            if (despachoInfo.FechaFacturacion != null && despachoInfo.EstadoPSADID != null && estadosSumarios.Contains(despachoInfo.EstadoPSADID.Value))
                             {
                                 estado = Alritro_EstadoEnum.ANULADA;
 
@@ -195,8 +195,8 @@ namespace Alritro.Datos.DA
         {
             using (IDbConnection db = new SqlConnection(ConnectionString.Despachos()))
             {
-                var Configuracion = db.Query<Despacho_Seguimiento_CarpetaAlritro>("Select * from Despacho_Seguimiento_CarpetaAlritro where FechaEstadoAlta >= @Desde", new { Desde = FechaDesde }).ToList();
-                return Configuracion;
+                var Carpetas = db.Query<Despacho_Seguimiento_CarpetaAlritro>("Select * from Despacho_Seguimiento_CarpetaAlritro where FechaEstadoAlta >= @Desde", new { Desde = FechaDesde }).ToList();
+                return Carpetas;
             }
         }
         public static void EliminarAntiguos(DateTime FechaDesdeImpoMostrar, DateTime FechaDesdeExpoMostrar)
