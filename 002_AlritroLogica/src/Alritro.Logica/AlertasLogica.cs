@@ -19,7 +19,7 @@ namespace Alritro.Logica
 
             foreach (Despacho_Seguimiento_CarpetaAlritro Carpeta in CarpetasModificadas)
             {
-                if (Carpeta.EstadoID != 8) //Las carpetas archivadas no deben tener alertas
+                if (Carpeta.EstadoID != (int)EstadoAlritroEnum.ANULADA) //Las carpetas archivadas no deben tener alertas
                 {
                     if (Carpeta.FechaEstadoAlta != null) CrearAlerta(Carpeta.Carpeta, EstadoAlritroEnum.Alta, (DateTime)Carpeta.FechaEstadoAlta);
                     if (Carpeta.FechaEstadoOficializada != null)

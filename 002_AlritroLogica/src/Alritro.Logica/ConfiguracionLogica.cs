@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Alritro.Datos.DA;
+using Alritro.Modelo.Enums;
 using Alritro.Modelo.View;
 
 namespace Alritro.Logica
@@ -10,24 +11,24 @@ namespace Alritro.Logica
         {
             ConfiguracionView configuracion = ConfiguracionDA.ObtenerConfiguracion(UserId) ?? new ConfiguracionView();
             List<int> ListaNotificacionesEmpresa = new List<int>();
-            if (Ambito == 1) //Impo
+            if (Ambito == (int)AmbitoEnum.Importacion)
             {
-                if (configuracion.AlertaImpoAlta) ListaNotificacionesEmpresa.Add(1);
-                if (configuracion.AlertaImpoOficializada) ListaNotificacionesEmpresa.Add(2);
-                if (configuracion.AlertaImpoAduana) ListaNotificacionesEmpresa.Add(3);
-                if (configuracion.AlertaImpoLiberada) ListaNotificacionesEmpresa.Add(4);
-                if (configuracion.AlertaImpoFacturada) ListaNotificacionesEmpresa.Add(5);
-                if (configuracion.AlertaImpoFinalizada) ListaNotificacionesEmpresa.Add(6);
+                if (configuracion.AlertaImpoAlta) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Alta);
+                if (configuracion.AlertaImpoOficializada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Oficializada);
+                if (configuracion.AlertaImpoAduana) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.EnAduana);
+                if (configuracion.AlertaImpoLiberada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Liberada);
+                if (configuracion.AlertaImpoFacturada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Facturada);
+                if (configuracion.AlertaImpoFinalizada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Finalizada);
 
             }
-            else if (Ambito == 2) //Expo
+            else if (Ambito == (int)AmbitoEnum.Exportacion)
             {
-                if (configuracion.AlertaExpoAlta) ListaNotificacionesEmpresa.Add(1);
-                if (configuracion.AlertaExpoOficializada) ListaNotificacionesEmpresa.Add(2);
-                if (configuracion.AlertaExpoAduana) ListaNotificacionesEmpresa.Add(3);
-                if (configuracion.AlertaExpoLiberada) ListaNotificacionesEmpresa.Add(4);
-                if (configuracion.AlertaExpoFacturada) ListaNotificacionesEmpresa.Add(5);
-                if (configuracion.AlertaExpoFinalizada) ListaNotificacionesEmpresa.Add(6);
+                if (configuracion.AlertaExpoAlta) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Alta);
+                if (configuracion.AlertaExpoOficializada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Oficializada);
+                if (configuracion.AlertaExpoAduana) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.EnAduana);
+                if (configuracion.AlertaExpoLiberada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Liberada);
+                if (configuracion.AlertaExpoFacturada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Facturada);
+                if (configuracion.AlertaExpoFinalizada) ListaNotificacionesEmpresa.Add((int)EstadoAlritroEnum.Finalizada);
             }
             return ListaNotificacionesEmpresa;
 

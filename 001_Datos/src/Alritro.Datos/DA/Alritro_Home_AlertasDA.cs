@@ -69,7 +69,7 @@ namespace Alritro.Datos.DA
                                     " and " +
                                     " CuitImpoExpo = @CuitImpoExpo" +
                                     " and " +
-                                    " D.EstadoID <> 8" +
+                                    " D.EstadoID <> " + (int)EstadoAlritroEnum.ANULADA +
                                     " and " +
                                     " D.EstadoID <> " + (int)(EstadoAlritroEnum.OCULTA);
 

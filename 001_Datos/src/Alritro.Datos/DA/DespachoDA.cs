@@ -292,8 +292,8 @@ namespace Alritro.Datos.DA
                     where 
                      Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.ANULADA} and 
                     Despacho_Seguimiento_CarpetaAlritro.EstadoID <> {(Int32)EstadoAlritroEnum.OCULTA} and 
-                    ((Despacho_Seguimiento_CarpetaAlritro.Ambito = 1 and (@FechaDesdeAlta_Impo is null or FechaEstadoAlta >= @FechaDesdeAlta_Impo)) or 
-                    (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2 and (@FechaDesdeAlta_Expo is null or FechaEstadoAlta >= @FechaDesdeAlta_Expo))) and 
+                    ((Despacho_Seguimiento_CarpetaAlritro.Ambito = {(Int32)AmbitoEnum.Importacion} and (@FechaDesdeAlta_Impo is null or FechaEstadoAlta >= @FechaDesdeAlta_Impo)) or 
+                    (Despacho_Seguimiento_CarpetaAlritro.Ambito = {(Int32)AmbitoEnum.Exportacion} and (@FechaDesdeAlta_Expo is null or FechaEstadoAlta >= @FechaDesdeAlta_Expo))) and 
                                         Despacho_Seguimiento_CarpetaAlritro.CuitDespachante in ({CuitsDespachantesStr}) and 
                                         Despacho_Seguimiento_CarpetaAlritro.CuitImpoExpo in ({CuitsImpoExpoStr}) and 
                                         (@Operacion is null or Despacho_Seguimiento_CarpetaAlritro.Carpeta like '%' + @Operacion + '%' or Despacho_Seguimiento_CarpetaAlritro.NroReferenciaInterna like '%' + @Operacion + '%')
@@ -331,7 +331,7 @@ namespace Alritro.Datos.DA
                         }
 
                         if (
-                            EstadoID == 1
+                            EstadoID == (Int32)EstadoAlritroEnum.Alta
                         )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAlta is not null)";
@@ -339,7 +339,7 @@ namespace Alritro.Datos.DA
                         }
                         else if
                             (
-                                EstadoID == 2
+                                EstadoID == (Int32)EstadoAlritroEnum.Oficializada
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoOficializada is not null)";
@@ -347,7 +347,7 @@ namespace Alritro.Datos.DA
                         }
                         else if
                             (
-                                EstadoID == 3
+                                EstadoID == (Int32)EstadoAlritroEnum.EnAduana
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoAduana is not null)";
@@ -355,7 +355,7 @@ namespace Alritro.Datos.DA
                         }
                         else if
                             (
-                                EstadoID == 4
+                                EstadoID == (Int32)EstadoAlritroEnum.Liberada
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoLiberada is not null)";
@@ -363,7 +363,7 @@ namespace Alritro.Datos.DA
                         }
                         else if
                             (
-                                EstadoID == 5
+                                EstadoID == (Int32)EstadoAlritroEnum.Facturada
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFacturada is not null)";
@@ -371,7 +371,7 @@ namespace Alritro.Datos.DA
                         }
                         else if
                             (
-                                EstadoID == 6
+                                EstadoID == (Int32)EstadoAlritroEnum.Finalizada
                             )
                         {
                             Consulta += "(Despacho_Seguimiento_CarpetaAlritro.FechaEstadoFinalizada is not null)";
@@ -385,9 +385,9 @@ namespace Alritro.Datos.DA
                     Consulta += FiltroFecha;
                 }
                 if (AmbitoID == (Int32)AmbitoEnum.Importacion)
-                    Consulta += " and (Despacho_Seguimiento_CarpetaAlritro.Ambito = 1)";
+                    Consulta += $" and (Despacho_Seguimiento_CarpetaAlritro.Ambito = {(Int32)AmbitoEnum.Importacion})";
                 else if (AmbitoID == (Int32)AmbitoEnum.Exportacion)
-                    Consulta += " and (Despacho_Seguimiento_CarpetaAlritro.Ambito = 2)";
+                    Consulta += $" and (Despacho_Seguimiento_CarpetaAlritro.Ambito = {(Int32)AmbitoEnum.Exportacion})";
 
                 string OrderBy = "";
                 if (EstadosAlritroHistoricosID != null && EstadosAlritroHistoricosID.Count > 0)

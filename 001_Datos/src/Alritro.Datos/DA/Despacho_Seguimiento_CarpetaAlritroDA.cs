@@ -49,11 +49,11 @@ namespace Alritro.Datos.DA
                         {
                             if (item.TipoOperacion.Trim().ToUpper() == "I" || item.TipoOperacion.Trim().ToUpper() == "O")
                             {
-                                NewAlritro.Ambito = 1;
+                                NewAlritro.Ambito = (int)AmbitoEnum.Importacion;
                             }
                             else if (item.TipoOperacion.Trim().ToUpper() == "E")
                             {
-                                NewAlritro.Ambito = 2;
+                                NewAlritro.Ambito = (int)AmbitoEnum.Exportacion;
                             }
                         }
 
@@ -203,8 +203,8 @@ namespace Alritro.Datos.DA
         {
             using (IDbConnection db = new SqlConnection(ConnectionString.Despachos()))
             {
-                db.Query("delete from Despacho_Seguimiento_CarpetaAlritro where Ambito = 1 and FechaEstadoAlta < @Desde", new { Desde = FechaDesdeImpoMostrar.Date }).ToList();
-                db.Query("delete from Despacho_Seguimiento_CarpetaAlritro where Ambito = 2 and FechaEstadoAlta < @Desde", new { Desde = FechaDesdeExpoMostrar.Date }).ToList();
+                db.Query("delete from Despacho_Seguimiento_CarpetaAlritro where Ambito = " + (int)AmbitoEnum.Importacion + " and FechaEstadoAlta < @Desde", new { Desde = FechaDesdeImpoMostrar.Date }).ToList();
+                db.Query("delete from Despacho_Seguimiento_CarpetaAlritro where Ambito = " + (int)AmbitoEnum.Exportacion + " and FechaEstadoAlta < @Desde", new { Desde = FechaDesdeExpoMostrar.Date }).ToList();
             }
         }
     }
