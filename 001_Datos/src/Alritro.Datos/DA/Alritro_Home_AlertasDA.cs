@@ -23,7 +23,7 @@ namespace Alritro.Datos.DA
 
         public static void CalcularAlertas(List<DateTime> FechasAlertas)
         {
-            List<DespachanteImpoExpo> Despachantes = new List<DespachanteImpoExpo>();
+            List<DespachanteImpoExpo> Despachantes;
             using (var Connection = new SqlConnection(ConnectionString.Despachos()))
             {
                 Despachantes = Connection.Query<DespachanteImpoExpo>("select distinct CuitDespachante,CuitImpoExpo from Despacho_Seguimiento where Empresa = 'ALRITRO'").ToList();
@@ -71,7 +71,7 @@ namespace Alritro.Datos.DA
                                     " and " +
                                     " D.EstadoID <> " + (int)EstadoAlritroEnum.ANULADA +
                                     " and " +
-                                    " D.EstadoID <> " + (int)(EstadoAlritroEnum.OCULTA);
+                                    " D.EstadoID <> " + (int)EstadoAlritroEnum.OCULTA;
 
 
             using (var Connection = new SqlConnection(ConnectionString.Despachos()))

@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using Alpha.Utilidades.General;
-using System.Reflection.Emit;
 using Alritro.Modelo.Model;
 using Alritro.Modelo.Enums;
 using Alritro.Modelo.View;
@@ -389,7 +388,7 @@ namespace Alritro.Datos.DA
                 else if (AmbitoID == (Int32)AmbitoEnum.Exportacion)
                     Consulta += $" and (Despacho_Seguimiento_CarpetaAlritro.Ambito = {(Int32)AmbitoEnum.Exportacion})";
 
-                string OrderBy = "";
+                string OrderBy;
                 if (EstadosAlritroHistoricosID != null && EstadosAlritroHistoricosID.Count > 0)
                     OrderBy = " ORDER BY Despacho_Seguimiento_CarpetaAlritro.FechaEstadoMaxima DESC ";
                 else

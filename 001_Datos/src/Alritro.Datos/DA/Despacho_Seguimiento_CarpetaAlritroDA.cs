@@ -132,7 +132,7 @@ namespace Alritro.Datos.DA
                             {
                                 estado = Alritro_EstadoEnum.ANULADA;
 
-                                if (despachoInfo.FechaRecepcion != null && despachoInfo.FechaRecepcion != null && despachoInfo.FechaRecepcion > despachoInfo.FechaFacturacion)
+                                if (despachoInfo.FechaRecepcion != null && despachoInfo.FechaRecepcion > despachoInfo.FechaFacturacion)
                                 {
                                     NewAlritro.FechaEstadoArchivada = despachoInfo.FechaRecepcion;
                                 }
@@ -169,7 +169,7 @@ namespace Alritro.Datos.DA
                             }
                         }
 
-                        NewAlritro.EstadoID = ((int)estado);
+                        NewAlritro.EstadoID = (int)estado;
 
                         var fechas = new List<DateTime?>();
                         fechas.Add(NewAlritro.FechaEstadoAlta);
