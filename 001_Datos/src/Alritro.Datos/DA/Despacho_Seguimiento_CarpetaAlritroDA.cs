@@ -24,10 +24,10 @@ namespace Alritro.Datos.DA
         {
             using (IDbConnection db = new SqlConnection(ConnectionString.Despachos()))
             {
-                var listaAlritro = db.Query<string>("select distinct CuitDespachante from Despacho_Seguimiento where Empresa = 'ALRITRO'").ToList();
+                var listaDespachantesAlritro = db.Query<string>("select distinct CuitDespachante from Despacho_Seguimiento where Empresa = 'ALRITRO'").ToList();
                 var listaImpoExpoAlritro = db.Query<string>("select distinct CuitImpoExpo from Despacho_Seguimiento where Empresa = 'ALRITRO'").ToList();
 
-                var Listado = db.Query<Despacho_Seguimiento>("Select * from Despacho_Seguimiento where CuitDespachante in @CuitsDespachante and CuitImpoExpo in @CuitsImpoExpo and FECHA_CREACION >= @FechaDesdeSeguimiento order by FECHA_CREACION asc", new { CuitsDespachante = listaAlritro, CuitsImpoExpo = listaImpoExpoAlritro, FechaDesdeSeguimiento = FechaDesdeSeguimiento }).ToList();
+                var Listado = db.Query<Despacho_Seguimiento>("Select * from Despacho_Seguimiento where CuitDespachante in @CuitsDespachante and CuitImpoExpo in @CuitsImpoExpo and FECHA_CREACION >= @FechaDesdeSeguimiento order by FECHA_CREACION asc", new { CuitsDespachante = listaDespachantesAlritro, CuitsImpoExpo = listaImpoExpoAlritro, FechaDesdeSeguimiento = FechaDesdeSeguimiento }).ToList();
 
                 LogsUtils.Loguear("Cantidad registros a procesar por carpeta: " + Listado.Count().ToString(), Alpha.Utilidades.General.Entidades.WebService.Enums.TipoLogEnum.Información, null, null, null, null, null, null);
 
